@@ -53,6 +53,12 @@ public class Button : MonoBehaviour
 		StartCoroutine(checkState());
 	}
 	
+	// Unity sends this when the button's collider is clicked or first touched.
+	public virtual void OnMouseDown()
+	{
+		mouseDown();
+	}
+	
 	public virtual void mouseDown()
 	{
 		if(doScale)
