@@ -87,16 +87,17 @@ public class EffectTests
 	{
 		var game = Play.Game(0, items: true);
 		game.spawn.enabled = false;
-		for (int i = 0; i < 2200; i++)
+		for (int i = 0; i < 6600; i++)
 			game.spawn.spawnItem();
-		Play.Frames(1);
-		var names = Play.Items().Select(item => item.itemName).ToArray();
+		// The copies keep the prefabs' tag until their Start.
+		var names = GameObject.FindGameObjectsWithTag("Untagged").Select(o => o.GetComponent("Item") as Item).Where(item => item != null).Select(item => item.itemName).ToArray();
 		int Count(string name) => names.Count(n => n == name);
-		Assert.InRange(Count("BlueScroll"), 70, 130);
-		Assert.InRange(Count("FirstAidKit"), 110, 170);
-		Assert.InRange(Count("RedScroll"), 70, 130);
-		Assert.InRange(Count("2x"), 20, 60);
-		Assert.InRange(new[] { "Bomb", "GasTank", "Dynamite" }.Sum(Count), 160, 240);
+		// Out of 110 draws: 5, 7, 5 and 2 for the specials, 10 for the explosives, only the first three at level 1.
+		Assert.InRange(Count("BlueScroll"), 250, 350);
+		Assert.InRange(Count("FirstAidKit"), 370, 470);
+		Assert.InRange(Count("RedScroll"), 250, 350);
+		Assert.InRange(Count("2x"), 90, 150);
+		Assert.InRange(new[] { "Bomb", "GasTank", "Dynamite" }.Sum(Count), 540, 660);
 		Assert.Equal(0, new[] { "Grenade", "Missile", "SharkRocket", "TNT" }.Sum(Count));
 	}
 

@@ -289,6 +289,7 @@ public class JobTests
 		Assert.True(player.isCombo);
 		Play.Seconds(0.6f);
 		Assert.Equal(new[] { "New Item", "Old Item" }, new[] { left.tag, right.tag });
+		Assert.Equal(150, player.score);
 		Assert.Equal(80, left.rigidbody.velocity.x, 2);
 		player.hit(10);
 		Assert.False(player.isCombo);
@@ -375,6 +376,7 @@ public class JobTests
 		Assert.Equal("02:00:0", arcade.time.text);
 		arcade.player.hit(50);
 		Assert.Equal(100, arcade.player.hp);
+		arcade.player.score = 500;
 		Play.Seconds(119.9f);
 		Assert.True(arcade.player.started);
 		Play.Seconds(0.2f);
@@ -384,6 +386,8 @@ public class JobTests
 		Assert.True(arcade.board.ko.active);
 		Play.Seconds(1.05f);
 		Assert.Equal("02:00", arcade.board.resultTime.text);
+		Assert.Equal(500, PlayerPrefs.GetInt("bestScore_arcade"));
+		Assert.Equal(1234, PlayerPrefs.GetInt("bestScore_survival"));
 	}
 
 	static Scenes.Game Next(int mode)
