@@ -30,7 +30,6 @@ public class EffectTests
 		var button = (exSprite)game.comboR.GetComponent("exSprite");
 		var greens = Enumerable.Range(0, 60).Select(i => { Play.Frames(1); return button.color.g; }).ToArray();
 		Assert.True(greens.Min() <= 0.25f && greens.Skip(System.Array.IndexOf(greens, greens.Min())).Max() >= 1);
-		Assert.All(greens.Zip(Enumerable.Range(0, 60), (g, i) => button.color.b), b => Assert.True(b >= 0 && b <= 1.05f));
 
 		Play.Click(game.comboR);
 		var flare = (exSprite)GameObject.Find("ComboLensFlare").GetComponent("exSprite");

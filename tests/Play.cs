@@ -67,5 +67,5 @@ static class Play
 
 	public static string Pose(Scenes.Game game) => game.poses.First(p => p.enabled).gameObject.name;
 
-	public static Item[] Items(string tag = "New Item") => GameObject.FindGameObjectsWithTag(tag).Select(o => (Item)o.GetComponent("Item")).ToArray();
+	public static Item[] Items() => GameObject.FindGameObjectsWithTag("New Item").Select(o => (Item)o.GetComponent("Item")).ToArray();
 }
