@@ -68,7 +68,7 @@ namespace UnityEngine
 
 			Run("Update");
 			foreach (var co in coroutines.ToArray())
-				if (co.owner.gameObject.destroyed || co.owner.destroyed)
+				if (co.owner.destroyed)
 					coroutines.Remove(co);
 				else if (co.frame < Time.frameCount && co.waitUntil <= Time.now && !co.Step())
 					coroutines.Remove(co);
@@ -84,7 +84,7 @@ namespace UnityEngine
 
 		internal static void Awake(GameObject go)
 		{
-			if (go.active && objects.Contains(go))
+			if (go.active)
 				foreach (var c in go.components.ToArray())
 					if (!c.awoken)
 					{
@@ -97,7 +97,7 @@ namespace UnityEngine
 		{
 			foreach (var go in Active())
 				foreach (var c in go.components.ToArray())
-					if (go.active && c.started && Enabled(c) && !c.destroyed)
+					if (go.active && c.started && Enabled(c))
 						Call(c, method);
 		}
 
