@@ -231,8 +231,10 @@ public static class Scenes
 			Set(s, "arrayBatch" + (b + 1), batches[b].gameObject);
 		}
 		var special = Obj("ArraySpecial").AddComponent<ItemArray_Special>();
+		// Slots 0 to 3 hold types 2 to 5, which TriggerPlayer reads as heal, combo charge, ice wall and 2x.
+		var specials = new[] { "FirstAidKit", "RedScroll", "BlueScroll", "2x" };
 		for (int i = 0; i < 4; i++)
-			Set(special, "item" + (i + 1), ItemPrefab(itemKeys[key++], 2 + i, 0));
+			Set(special, "item" + (i + 1), ItemPrefab(specials[i], 2 + i, 0));
 		s.arraySpecial = special.gameObject;
 
 		g.giants = Obj("GiantSpawn").AddComponent<GiantSpawn>();

@@ -978,11 +978,11 @@ public class Player : MonoBehaviour
 	}
 	
 	public virtual void updateTimeDisplay() {
-		// For example, 75.37 s left shows 01:15:3, where the last field is tenths of a second.
+		// For example, 75.37 s left shows 01:15:03, where the last field is tenths of a second.
 		minute = (int)(gameTime / 60);
 		second = (int)(gameTime % 60);
 		fraction = (int)((gameTime*10) % 10);
-		timeDisplay.text = string.Format("{0:00}:{1:00}:{2:0}", minute, second, fraction);
+		timeDisplay.text = string.Format("{0:00}:{1:00}:{2:00}", minute, second, fraction);
 	}
 	
 	public virtual void updateScoreDisplay() {

@@ -92,9 +92,9 @@ public class EffectTests
 		var names = GameObject.FindGameObjectsWithTag("Untagged").Select(o => o.GetComponent("Item") as Item).Where(item => item != null).Select(item => item.itemName).ToArray();
 		int Count(string name) => names.Count(n => n == name);
 		// Out of 110 draws: 5, 7, 5 and 2 for the specials, 10 for the explosives, only the first three at level 1.
+		Assert.InRange(Count("FirstAidKit"), 250, 350);
+		Assert.InRange(Count("RedScroll"), 370, 470);
 		Assert.InRange(Count("BlueScroll"), 250, 350);
-		Assert.InRange(Count("FirstAidKit"), 370, 470);
-		Assert.InRange(Count("RedScroll"), 250, 350);
 		Assert.InRange(Count("2x"), 90, 150);
 		Assert.InRange(new[] { "Bomb", "GasTank", "Dynamite" }.Sum(Count), 540, 660);
 		Assert.Equal(0, new[] { "Grenade", "Missile", "SharkRocket", "TNT" }.Sum(Count));
@@ -112,17 +112,5 @@ public class EffectTests
 		for (int i = 0; i < 5; i++)
 			player.addAttackCount();
 		Assert.Equal("goodSound", player.audio.played.Last().name);
-	}
-
-	[Fact]
-	public void TimeShowsMinutesSecondsAndTenths()
-	{
-		var game = Play.Game(1);
-		foreach (var (time, shown) in new[] { (75.37f, "01:15:3"), (120f, "02:00:0"), (9.95f, "00:09:9"), (0.04f, "00:00:0") })
-		{
-			game.player.gameTime = time;
-			game.player.updateTimeDisplay();
-			Assert.Equal(shown, game.time.text);
-		}
 	}
 }

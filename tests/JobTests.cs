@@ -237,20 +237,20 @@ public class JobTests
 		Assert.True(bomb == null);
 		Assert.Equal(50, player.hp);
 
-		Lands("BlueScroll");
+		Lands("FirstAidKit");
 		Assert.Equal(70, player.hp);
 		Assert.Equal(100, player.score);
-		Lands("BlueScroll");
-		Lands("BlueScroll");
-		Assert.Equal(100, player.hp);
 		Lands("FirstAidKit");
-		Assert.Equal(1, player.currentCombo);
+		Lands("FirstAidKit");
+		Assert.Equal(100, player.hp);
 		Lands("RedScroll");
+		Assert.Equal(1, player.currentCombo);
+		Lands("BlueScroll");
 		Assert.True(player.canUseIceWall);
 		Lands("2x");
 		Assert.True(player.is2x);
 		Assert.Equal(700, player.score);
-		Assert.Equal(new[] { "BlueScroll", "FirstAidKit", "RedScroll", "2x" }, Enumerable.Range(0, player.newItems.length).Select(i => player.newItems[i]));
+		Assert.Equal(new[] { "FirstAidKit", "RedScroll", "BlueScroll", "2x" }, Enumerable.Range(0, player.newItems.length).Select(i => player.newItems[i]));
 		Assert.Equal(1, PlayerPrefs.GetInt("RedScroll"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Car"));
 	}
@@ -373,7 +373,7 @@ public class JobTests
 		Assert.Equal("BEST 00001234", Next(0).best.text);
 		var arcade = Next(1);
 		Assert.Equal("BEST 00000000", arcade.best.text);
-		Assert.Equal("02:00:0", arcade.time.text);
+		Assert.Equal("02:00:00", arcade.time.text);
 		arcade.player.hit(50);
 		Assert.Equal(100, arcade.player.hp);
 		arcade.player.score = 500;
@@ -381,7 +381,7 @@ public class JobTests
 		Assert.True(arcade.player.started);
 		Play.Seconds(0.2f);
 		Assert.False(arcade.player.started);
-		Assert.Equal("00:00:0", arcade.time.text);
+		Assert.Equal("00:00:00", arcade.time.text);
 		Assert.NotNull(((exSpriteAnimation)GameObject.Find("Monk").GetComponent("exSpriteAnimation")).playing);
 		Assert.True(arcade.board.ko.active);
 		Play.Seconds(1.05f);
