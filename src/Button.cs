@@ -31,11 +31,11 @@ public class Button : MonoBehaviour
 	// Update is called once per frame
 	public virtual void Update () 
 	{
-		// Any mouse or first-touch release anywhere on screen counts, so the scale test below
-		// limits mouseUp to the button whose scale was changed by mouseDown.
+		// Any mouse or first-touch release anywhere on screen counts, so the tests below limit
+		// mouseUp to the button whose scale was changed by mouseDown or that is still pressed.
 		if(Input.GetMouseButtonUp(0))
 		{
-			if(transform.localScale.x != originalScale)
+			if(transform.localScale.x != originalScale || began || stationary)
 				mouseUp();
 		}
 		
@@ -43,7 +43,7 @@ public class Button : MonoBehaviour
 		{
 			if (Input.GetTouch(0).phase == TouchPhase.Ended)
 			{
-				if(transform.localScale.x != originalScale)
+				if(transform.localScale.x != originalScale || began || stationary)
 					mouseUp();
 			}
 		}		
@@ -97,8 +97,9 @@ public class Button : MonoBehaviour
 			// Waiting one frame lets pollers see began for a full frame before it turns into
 			// stationary.
 			yield return null;
+			// A release or a consumed press in the meantime leaves the button not held.
+			stationary = began;
 			began = false;
-			stationary = true;
 		}
 		if(ended)
 		{

@@ -45,6 +45,17 @@ public class JobTests
 		PlayerPrefs.SetInt("soundOnOff", 0);
 		Play.Click(button);
 		Assert.Single(button.audio.played);
+		// A tap released on the next frame leaves the button no longer held.
+		Assert.False(button.stationary);
+
+		// A button that does not scale still ends its press on release.
+		button.doScale = false;
+		Input.mouseDownOn = button.gameObject;
+		Play.Frames(2);
+		Input.mouseButtonUp = true;
+		Play.Frames(1);
+		Assert.True(button.ended);
+		Assert.False(button.stationary);
 	}
 
 	[Fact]
