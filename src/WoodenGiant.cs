@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 [Serializable]
 public class WoodenGiant : MonoBehaviour
@@ -59,7 +58,7 @@ public class WoodenGiant : MonoBehaviour
 			// until x reaches 50. Either way it then explodes.
 			if ( side == 0 )
 			{
-				if ( !(transform.position.x < -50) )
+				if ( transform.position.x >= -50 )
 				{
 					// Clearing started stops the walk and any later hits before the explosion
 					// runs.
@@ -68,25 +67,23 @@ public class WoodenGiant : MonoBehaviour
 				}
 				else
 				{
-					float _ = transform.position.x + 20 * Time.deltaTime;
-					Vector3 temp_position = transform.position;
-					temp_position.x = _;
-					transform.position = temp_position;
+					Vector3 position = transform.position;
+					position.x = transform.position.x + 20 * Time.deltaTime;
+					transform.position = position;
 				}
 			}
 			else
 			{
-				if ( !(transform.position.x > 50) )
+				if ( transform.position.x <= 50 )
 				{
 					started = false;
 					StartCoroutine(explode());
 				}
 				else
 				{
-					float _ = transform.position.x - 20 * Time.deltaTime;
-					Vector3 temp_position = transform.position;
-					temp_position.x = _;
-					transform.position = temp_position;
+					Vector3 position = transform.position;
+					position.x = transform.position.x - 20 * Time.deltaTime;
+					transform.position = position;
 				}
 			}
 			// About every 0.05 seconds one of three fire frames is shown; the next frame is one of
@@ -151,17 +148,15 @@ public class WoodenGiant : MonoBehaviour
 		if ( side == 0 )
 		{
 			// Side 0 mirrors the sprite with x scale -1 so it faces right.
-			int _ = -1;
-			Vector3 temp_localScale = transform.localScale;
-			temp_localScale.x = _;
-			transform.localScale = temp_localScale;
+			Vector3 scale = transform.localScale;
+			scale.x = -1;
+			transform.localScale = scale;
 		}
 		else
 		{
-			int _ = 1;
-			Vector3 temp_localScale = transform.localScale;
-			temp_localScale.x = _;
-			transform.localScale = temp_localScale;
+			Vector3 scale = transform.localScale;
+			scale.x = 1;
+			transform.localScale = scale;
 		}
 	}
 	
@@ -207,7 +202,7 @@ public class WoodenGiant : MonoBehaviour
 			myPlayer.hit(200);
 		}
 		yield return new WaitForSeconds(1);
-		UnityEngine.Object.Destroy(gameObject);
+		Destroy(gameObject);
 	}
 	
 	public virtual void playSound()
