@@ -37,15 +37,12 @@ public class Item : MonoBehaviour{
 			var jumpPower = Random.Range(300, 500);
 			Vector3 velocity = rigidbody.velocity;
 			velocity.y = jumpPower;
-			rigidbody.velocity = velocity;
-			velocity = rigidbody.velocity;
 			velocity.x = velocity.x *(-1);
 			rigidbody.velocity = velocity;
 			rotationSpeed = rotationSpeed * (-1);
             
 			// A combo hit bounces at one tenth height, for example 400 becomes 40.
 			if (combo == true){
-				velocity = rigidbody.velocity;
 				velocity.y = velocity.y / 10;
 				rigidbody.velocity = velocity;
 			}
@@ -66,7 +63,6 @@ public class Item : MonoBehaviour{
 			rigidbody.velocity = velocity;
             
 			if (combo == true){
-				velocity = rigidbody.velocity;
 				velocity.y = velocity.y / 10;
 				rigidbody.velocity = velocity;
 			}
