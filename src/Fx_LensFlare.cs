@@ -19,7 +19,7 @@ public class Fx_LensFlare : MonoBehaviour
 		sprite.color = color;
 		
 		// Throws if no object is tagged Player.
-		myPlayer = (Player)(GameObject.FindWithTag("Player") as GameObject).GetComponent("Player");
+		myPlayer = (Player)GameObject.FindWithTag("Player").GetComponent("Player");
 	}
 	
 	// Update is called once per frame

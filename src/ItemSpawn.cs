@@ -104,7 +104,7 @@ public class ItemSpawn : MonoBehaviour
 			for(var q=0; q<batch5.itemArray_Big.length; q++)itemBig.Push(batch5.itemArray_Big[q]);
 		}
 		
-		myPlayer=(Player)(GameObject.FindWithTag("Player") as GameObject).GetComponent("Player");
+		myPlayer=(Player)GameObject.FindWithTag("Player").GetComponent("Player");
 	}
 	
    	public void Update(){

@@ -782,15 +782,13 @@ public class Player : MonoBehaviour
 	/// multiplying by 10.
 	/// </summary>
 	public virtual void slowDownAllItems() {
-		GameObject[] newItems = null;
-		newItems = GameObject.FindGameObjectsWithTag("New Item");
+		GameObject[] newItems = GameObject.FindGameObjectsWithTag("New Item");
 		foreach(GameObject item in newItems)
 		{
 			item.rigidbody.velocity = item.rigidbody.velocity / 10;
 			((Item)item.GetComponent(typeof(Item))).rotationSpeed = ((Item)item.GetComponent(typeof(Item))).rotationSpeed / 10;
 		}
-		GameObject[] oldItems = null;
-		oldItems = GameObject.FindGameObjectsWithTag("Old Item");
+		GameObject[] oldItems = GameObject.FindGameObjectsWithTag("Old Item");
 		foreach(GameObject item in oldItems)
 		{
 			item.rigidbody.velocity = item.rigidbody.velocity / 10;
@@ -799,15 +797,13 @@ public class Player : MonoBehaviour
 	}
 	
 	public virtual void speedUpAllItems() {
-		GameObject[] newItems = null;
-		newItems = GameObject.FindGameObjectsWithTag("New Item");
+		GameObject[] newItems = GameObject.FindGameObjectsWithTag("New Item");
 		foreach(GameObject item in newItems)
 		{
 			item.rigidbody.velocity = item.rigidbody.velocity * 10;
 			((Item)item.GetComponent(typeof(Item))).rotationSpeed = ((Item)item.GetComponent(typeof(Item))).rotationSpeed * 10;
 		}
-		GameObject[] oldItems = null;
-		oldItems = GameObject.FindGameObjectsWithTag("Old Item");
+		GameObject[] oldItems = GameObject.FindGameObjectsWithTag("Old Item");
 		foreach(GameObject item in oldItems)
 		{
 			item.rigidbody.velocity = item.rigidbody.velocity * 10;
@@ -821,8 +817,7 @@ public class Player : MonoBehaviour
 	/// score of 25 costs 12. Deductions here are not clamped at zero, unlike reduceScore.
 	/// </summary>
 	public virtual void kickAllItems(int side) {
-		GameObject[] newItems = null;
-		newItems = GameObject.FindGameObjectsWithTag("New Item");
+		GameObject[] newItems = GameObject.FindGameObjectsWithTag("New Item");
 		Item item;
 		foreach(GameObject nItem in newItems)
 		{

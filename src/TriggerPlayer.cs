@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 [Serializable]
 public class TriggerPlayer : MonoBehaviour
@@ -28,10 +27,9 @@ public class TriggerPlayer : MonoBehaviour
 	public virtual void OnTriggerEnter( Collider col  )
 	{
 		// Only live items count, and only while the game runs and the player still has health.
-		if ( myPlayer.started && !(myPlayer.hp <= 0) && col.gameObject.tag == "New Item" )
+		if ( myPlayer.started && myPlayer.hp > 0 && col.gameObject.tag == "New Item" )
 		{
-			Item tempItem;
-			tempItem = (Item) col.gameObject.GetComponent("Item");
+			Item tempItem = (Item) col.gameObject.GetComponent("Item");
 			// Types 0 and 1 are hazards that hurt the player; types 2 to 5 are pickups that add
 			// score.
 			if ( tempItem.type == 0 )

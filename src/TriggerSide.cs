@@ -64,8 +64,7 @@ public class TriggerSide : MonoBehaviour
 					// once handled; both are only removed and not scored.
 					if ( !RuntimeServices.EqualityOperator(itemList[i], null) && (itemList[i] as GameObject).tag == "New Item" )
 					{
-						Item tempItem;
-						tempItem = (Item) (itemList[i] as GameObject).GetComponent("Item");
+						Item tempItem = (Item) (itemList[i] as GameObject).GetComponent("Item");
 						
 						// hitAway is told about the combo state before the type is checked, so
 						// every tracked item is knocked away, pickups included.
