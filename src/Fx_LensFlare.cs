@@ -52,7 +52,7 @@ public class Fx_LensFlare : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Public with no caller here; presumably triggered from an animation event.
+	/// Called by an animation event of the flare.
 	/// </summary>
 	public virtual void remove()
 	{
